@@ -81,6 +81,7 @@ public class CameraFollow : MonoBehaviour {
 		countD =0;
 		countE =0;
 		countEge =0;
+		countG =0;
 		
 		player = GameObject.Find("Player").transform;
 		

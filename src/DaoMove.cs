@@ -26,7 +26,7 @@ public class DaoMove : MonoBehaviour {
             transform.Translate(Vector3.right * localScale * 10 * Time.deltaTime);
         }
         else {
-            transform.Translate(Vector3.left * localScale * 10 * Time.deltaTime);
+            transform.Translate(Vector3.left * 10 * Time.deltaTime);
         }
     }
 

@@ -1,0 +1,85 @@
+using System;
+using System.Linq;
+using GoogleMobileAds.Api;
+using UnityEngine;
+
+/// <summary>
+/// The start: loads MainMenu, uses the menu as a player would, then plays the level while pressing
+/// the hero's buttons. Each step prints what happened, read from the game's state. A level number
+/// given as argument is saved as the level that Play loads.
+/// </summary>
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        Scenes.Register();
+        if (args.Length > 0)
+            PlayerPrefs.SetInt("savedLevel", int.Parse(args[0]));
+        Engine.Load("MainMenu");
+        Engine.Run(3);
+        Menu("menu started");
+        var menu = UnityEngine.Object.FindObjectOfType<MainMenuController>();
+        menu.ClickSetting();
+        menu.SetSound();
+        menu.SetMusic();
+        menu.SaveSetting();
+        Menu("sound and music switched off and saved");
+        menu.ClickSetting();
+        menu.SetSound();
+        menu.SetMusic();
+        menu.SaveSetting();
+        Menu("sound and music switched on and saved");
+
+        menu.PlayGame();
+        Engine.Step();
+        Engine.Step();
+        Level("Play pressed");
+        Engine.Run(3);
+        Level("the hero waited 3 s");
+        Engine.Run(1.5f);
+        Level("the hero walked in");
+        Engine.Run(2);
+        Level("the level info was shown for 2 s");
+
+        var hero = GameObject.Find("Player").GetComponent<PlayerNew>();
+        bool odd = Util.level % 2 == 1;
+        hero.setMoveLeft(odd);
+        Engine.Run(2);
+        hero.StopMoving();
+        Level(odd ? "the hero walked left for 2 s" : "the hero walked right for 2 s");
+        hero.Jump();
+        Engine.Run(0.2f);
+        Level("the hero jumped");
+        hero.gameObject.SendMessage("OnTriggerEnter2D", GameObject.Find("Ground").GetComponent<Collider2D>());
+        hero.Input1();
+        Input.Press("Attack21");
+        Engine.Step();
+        Level($"the hero landed and attacked: Attack1 {hero.attack[0]}, Attack2 {hero.attack[1]}");
+        Engine.Run(5);
+        Level("5 s of play");
+        return 0;
+    }
+
+    static string Music()
+    {
+        var source = UnityEngine.Object.FindObjectOfType<AuBg>().GetComponent<AudioSource>();
+        return source.isPlaying ? source.clip.name : "none";
+    }
+
+    static void Menu(string step) =>
+        Console.WriteLine($"== {step}: scene {Application.loadedLevelName}, sound {Util.sound}, music {Util.music}, level {Util.level}, " +
+            $"lives {Util.heath}, saved sound {PlayerPrefs.GetInt("savedSound", 2)}, saved music {PlayerPrefs.GetInt("savedMusic", 2)}, " +
+            $"music playing {Music()}, banner shown {BannerView.Last?.Shown}");
+
+    static void Level(string step)
+    {
+        var camera = GameObject.Find("Main Camera");
+        var follow = camera.GetComponent<CameraFollow>();
+        var enemies = follow.listEnemy.Concat(follow.listDao).Concat(follow.listEge).Append(follow.EnemyGreen)
+            .Count(e => e != null && e.activeSelf);
+        var info = GameObject.Find("GamePlayController").GetComponent<GamePlayController>();
+        Console.WriteLine($"== {step}: scene {Application.loadedLevelName}, hero at {GameObject.Find("Player").transform.position}, " +
+            $"camera x {camera.transform.position.x:0.##}, air {GameObject.Find("GamePlayController").GetComponent<AirTimer>().air:0.#}, " +
+            $"info {(info.pannelInfo.activeSelf ? info.txtInfo.text : "hidden")}, enemies active {enemies}, boss shown {follow.showBoss}, music playing {Music()}");
+    }
+}
