@@ -52,11 +52,11 @@ public static class Scenes
     static void Set(object target, string field, object value) =>
         target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
 
-    /// <summary>The two ground probes of a patrol, below its centre.</summary>
+    /// <summary>The two ground probes of a patrol, in front of it.</summary>
     static void Probes(object script, GameObject go)
     {
-        Set(script, "startPos", Make("StartPos", go.transform).transform);
-        Set(script, "endPos", Make("EndPos", go.transform, 0, -1.5f).transform);
+        Set(script, "startPos", Make("StartPos", go.transform, 0.5f).transform);
+        Set(script, "endPos", Make("EndPos", go.transform, 0.5f, -1.5f).transform);
     }
 
     /// <summary>A sound script with its AudioSource and a blank clip for each clip field.</summary>

@@ -247,7 +247,10 @@ namespace UnityEngine
     {
     }
 
-    /// <summary>World position is the parent's position plus localPosition; parents' rotation and scale are ignored.</summary>
+    /// <summary>
+    /// World position is the parent's position plus localPosition scaled by the parents' scale, so a
+    /// child in front mirrors when its parent turns; parents' rotation is ignored.
+    /// </summary>
     public class Transform : Component
     {
         Transform parentTransform;
@@ -258,9 +261,16 @@ namespace UnityEngine
 
         public Vector3 position
         {
-            get => parentTransform == null ? localPosition : parentTransform.position + localPosition;
-            set => localPosition = parentTransform == null ? value : value - parentTransform.position;
+            get => parentTransform == null ? localPosition : parentTransform.position + Vector3.Scale(localPosition, parentTransform.lossyScale);
+            set
+            {
+                var offset = parentTransform == null ? value : value - parentTransform.position;
+                var scale = parentTransform == null ? new Vector3(1, 1, 1) : parentTransform.lossyScale;
+                localPosition = new Vector3(offset.x / scale.x, offset.y / scale.y, offset.z / scale.z);
+            }
         }
+
+        public Vector3 lossyScale => parentTransform == null ? localScale : Vector3.Scale(localScale, parentTransform.lossyScale);
 
         public Transform parent
         {
