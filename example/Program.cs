@@ -50,6 +50,9 @@ public static class Program
         hero.Jump();
         Engine.Run(0.2f);
         Level("the hero jumped");
+        // The engine's physics would bring the hero back down onto the ground and report the contact.
+        hero.transform.position = new Vector3(hero.transform.position.x, -1, 0);
+        hero.GetComponent<Rigidbody2D>().velocity = Vector3.zero;
         hero.gameObject.SendMessage("OnTriggerEnter2D", GameObject.Find("Ground").GetComponent<Collider2D>());
         hero.Input1();
         Input.Press("Attack21");
