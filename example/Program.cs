@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Facebook.Unity;
 using GoogleMobileAds.Api;
 using UnityEngine;
 
@@ -18,6 +19,14 @@ public static class Program
         Engine.Load("MainMenu");
         Engine.Run(3);
         Menu("menu started");
+        Console.WriteLine($"== social: OneSignal started with app {OneSignal.AppId}, Facebook initialized {FB.IsInitialized}, " +
+            $"event {FB.Events[0].name} \"{FB.Events[0].parameters[AppEventParameterName.Description]}\", banner unit {BannerView.Last.AdUnitId} " +
+            $"at {BannerView.Last.Position} with {BannerView.Last.Request.TestDevices.Count} test devices");
+        var social = SocialManager.Instance;
+        social.RequestInterstitial();
+        social.ShowInterstitialAds();
+        social.DestroyInterstitialAds();
+        Console.WriteLine($"== interstitial requested, shown and destroyed: unit {InterstitialAd.Last.AdUnitId}, shown {InterstitialAd.Last.Shown}, destroyed {InterstitialAd.Last.Destroyed}");
         var menu = UnityEngine.Object.FindObjectOfType<MainMenuController>();
         menu.ClickSetting();
         menu.SetSound();
@@ -60,6 +69,29 @@ public static class Program
         Level($"the hero landed and attacked: Attack1 {hero.attack[0]}, Attack2 {hero.attack[1]}");
         Engine.Run(5);
         Level("5 s of play");
+
+        // The host part reports the hero reaching the level's end.
+        if (Util.level == 5)
+        {
+            hero.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(GameObject.Find("Princess").GetComponent<Collider2D>()));
+            Level("the hero reached the Princess");
+            Engine.Run(3);
+            Console.WriteLine($"== 3 s later: scene {Application.loadedLevelName}");
+            return 0;
+        }
+        hero.gameObject.SendMessage("OnTriggerEnter2D", GameObject.Find("FlashEnd").GetComponent<Collider2D>());
+        Level("the hero reached FlashEnd");
+        Engine.Run(3.1f);
+        Level($"3 s later, saved level {PlayerPrefs.GetInt("savedLevel", 0)}");
+        Engine.Run(7);
+        Level("7 s into the level");
+        while (GameObject.Find("GamePlayController").GetComponent<AirTimer>().air > 0)
+            Engine.Step();
+        Level($"the air ran out: hero dead {GameObject.Find("Player").GetComponent<PlayerNew>().isDie}, saved lives {PlayerPrefs.GetInt("savedHeath", 0)}");
+        Engine.Run(3.1f);
+        Level("3 s later the level restarted");
+        social.DestroyBanner();
+        Console.WriteLine($"== banner destroyed {BannerView.Last.Destroyed}");
         return 0;
     }
 
@@ -83,6 +115,6 @@ public static class Program
         var info = GameObject.Find("GamePlayController").GetComponent<GamePlayController>();
         Console.WriteLine($"== {step}: scene {Application.loadedLevelName}, hero at {GameObject.Find("Player").transform.position}, " +
             $"camera x {camera.transform.position.x:0.##}, air {GameObject.Find("GamePlayController").GetComponent<AirTimer>().air:0.#}, " +
-            $"info {(info.pannelInfo.activeSelf ? info.txtInfo.text : "hidden")}, enemies active {enemies}, boss shown {follow.showBoss}, music playing {Music()}");
+            $"lives {Util.heath}, info {(info.pannelInfo.activeSelf ? info.txtInfo.text : "hidden")}, enemies active {enemies}, boss shown {follow.showBoss}, music playing {Music()}");
     }
 }

@@ -58,7 +58,7 @@ namespace UnityEngine
         /// <summary>max excluded.</summary>
         public static int Range(int min, int max) => rng.Next(min, max);
         /// <summary>Both ends in.</summary>
-        public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
+        public static float Range(float min, float max) => min + rng.Next(0, 1000001) / 1000000f * (max - min);
     }
 
     public static class Time
