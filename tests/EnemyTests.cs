@@ -244,7 +244,7 @@ public class EnemyTests : GameTest
         Touch(GameObject.Find("Animation"), "ThrowProjectTitle", null);
 
         Touch(GameObject.Find("Top"), "OnTriggerEnter2D", HeroCollider);
-        Assert.All(Hero.GetComponentsInTree(), c => Assert.True(c.isTrigger));
+        Assert.All(Hero.CircleColliders(), c => Assert.True(c.isTrigger));
         var damage = GameObject.Find("DamageEnemy");
         Assert.Equal(0, AirCost(damage, HeroCollider));
         HeroCollider.isTrigger = false;

@@ -50,7 +50,7 @@ public class LevelTests : GameTest
         Engine.Run(0.2f);
         Assert.Equal(x, Hero.transform.position.x);
 
-        var colliders = Hero.GetComponentsInTree();
+        var colliders = Hero.CircleColliders();
         Hero.Jump();
         Assert.All(colliders, c => Assert.True(c.isTrigger));
         Assert.True(body.velocity.y > 15);
@@ -220,7 +220,7 @@ public class LevelTests : GameTest
 static class HeroParts
 {
     /// <summary>The hero's collider and those of its children 3 and 4.</summary>
-    public static CircleCollider2D[] GetComponentsInTree(this PlayerNew hero) => new[]
+    public static CircleCollider2D[] CircleColliders(this PlayerNew hero) => new[]
     {
         hero.GetComponent<CircleCollider2D>(),
         hero.transform.GetChild(3).GetComponent<CircleCollider2D>(),
