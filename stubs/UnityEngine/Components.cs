@@ -84,7 +84,7 @@ namespace UnityEngine
         /// <summary>A hit when the segment crosses the box of an active BoxCollider2D on a layer in the mask.</summary>
         public static RaycastHit2D Linecast(Vector2 start, Vector2 end, int layerMask)
         {
-            foreach (var box in Engine.Objects.Where(o => o.activeInHierarchy && (layerMask & (1 << o.layer)) != 0).SelectMany(o => o.components).OfType<BoxCollider2D>())
+            foreach (var box in Engine.Live<BoxCollider2D>().Where(b => (layerMask & (1 << b.gameObject.layer)) != 0))
             {
                 Vector2 center = box.transform.position + (Vector3)box.offset;
                 float t0 = 0, t1 = 1;

@@ -29,7 +29,7 @@ namespace UnityEngine
             time += Time.deltaTime;
             Input.NextFrame();
             Call("FixedUpdate");
-            foreach (var body in Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<Rigidbody2D>().ToList())
+            foreach (var body in Live<Rigidbody2D>().ToList())
                 body.Move();
             Call("Update");
             foreach (var r in Routines.ToList())
@@ -91,6 +91,9 @@ namespace UnityEngine
             Input.NextFrame();
         }
 
+        /// <summary>The components of type T on active objects, in creation order.</summary>
+        internal static IEnumerable<T> Live<T>() => Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>();
+
         internal static void Doom(Object o) => doomed.Add(o);
 
         internal static void StopInactive()
@@ -132,7 +135,7 @@ namespace UnityEngine
 
         static void Call(string method)
         {
-            var live = Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
+            var live = Live<MonoBehaviour>().ToList();
             foreach (var b in live.Where(b => b.awoken && !b.started && b.enabled && b.gameObject.activeInHierarchy))
             {
                 b.started = true;

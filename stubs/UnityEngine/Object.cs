@@ -19,8 +19,7 @@ namespace UnityEngine
         public static void DontDestroyOnLoad(Object target) =>
             ((target as GameObject) ?? ((Component)target).gameObject).transform.root.gameObject.keep = true;
 
-        public static T FindObjectOfType<T>() where T : Object =>
-            Engine.Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().FirstOrDefault();
+        public static T FindObjectOfType<T>() where T : Object => Engine.Live<T>().FirstOrDefault();
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
             Instantiate<Object>(original, position, rotation);
