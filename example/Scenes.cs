@@ -74,9 +74,12 @@ public static class Scenes
     {
         Make("SocialManager").AddComponent<SocialManager>();
         var bg = Make("AuBg");
-        Sound<AuBg>(bg).isMain = true;
+        var auBg = Sound<AuBg>(bg);
+        auBg.isMain = true;
+        bg.GetComponent<AudioSource>().clip = auBg.floor_main;
         var button = Make("AuButton");
-        Sound<AuButton>(button);
+        var auButton = Sound<AuButton>(button);
+        button.GetComponent<AudioSource>().clip = auButton.button;
         var menu = Make("MainMenuController").AddComponent<MainMenuController>();
         menu.pannelSetting = Make("PannelSetting", active: false);
         menu.txtSound = Make("TxtSound", menu.pannelSetting.transform).AddComponent<Text>();
@@ -115,8 +118,8 @@ public static class Scenes
         animation.AddComponent<EventHolder>();
         var bum = Make("Bum", player.transform, active: false);
         var bumMe = Make("BumMe", player.transform, active: false);
-        Make("CirCol1", player.transform, 0, 0.3f).AddComponent<CircleCollider2D>();
-        Make("CirCol2", player.transform, 0, -0.3f).AddComponent<CircleCollider2D>();
+        Make("CirCol1", player.transform, 0, 0.3f, "Player").AddComponent<CircleCollider2D>();
+        Make("CirCol2", player.transform, 0, -0.3f, "Player").AddComponent<CircleCollider2D>();
         var noObject = Make("No", prefabs.transform);
         noObject.AddComponent<NoScript>();
         var hero = player.AddComponent<PlayerNew>();

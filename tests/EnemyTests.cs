@@ -249,6 +249,9 @@ public class EnemyTests : GameTest
         Assert.Equal(0, AirCost(damage, HeroCollider));
         HeroCollider.isTrigger = false;
         Assert.Equal(5, AirCost(damage, HeroCollider));
+        Hero.Jump();
+        Touch(Hero.gameObject, "OnCollisionEnter2D", new Collision2D(Get<Collider2D>("Ground")));
+        Assert.Equal(5, AirCost(damage, Hero.CircleColliders()[1]));
         var part = new GameObject("Part") { tag = "Player" };
         part.transform.SetParent(damage.transform);
         Assert.Equal(0, AirCost(damage, part.AddComponent<BoxCollider2D>()));

@@ -31,6 +31,10 @@ public class MenuTests : GameTest
         Engine.Step();
         Assert.Equal(new[] { 0, 0, 4, 2 }, new[] { Util.sound, Util.music, Util.level, Util.heath });
         Assert.Null(Music());
+        Menu.ClickSetting();
+        Menu.SetMusic();
+        Menu.SaveSetting();
+        Assert.Equal("floor_main", Music());
     }
 
     [Fact]

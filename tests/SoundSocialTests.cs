@@ -60,12 +60,18 @@ public class SoundSocialTests : GameTest
     [Fact]
     public void OneSocialManagerIsKeptAcrossScenesAndASecondDestroysItself()
     {
+        FB.IsInitialized = false;
+        FB.Activations = 0;
         Engine.Load("MainMenu");
-        Engine.Step();
+        Engine.Run(1);
         var social = SocialManager.Instance;
-        Engine.Load("Level1");
-        Engine.Load("MainMenu");
-        Engine.Step();
+        var ids = (OneSignal.AppId, OneSignal.GoogleProjectNumber);
+        Get<MainMenuController>("MainMenuController").PlayGame();
+        Engine.Run(1);
+        Application.LoadLevel("MainMenu");
+        Engine.Run(1);
+        Assert.Equal(ids, (OneSignal.AppId, OneSignal.GoogleProjectNumber));
+        Assert.Equal(1, FB.Activations);
         var second = new GameObject("SocialManager").AddComponent<SocialManager>();
         Engine.Step();
         Assert.True(second == null);

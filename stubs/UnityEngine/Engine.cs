@@ -22,9 +22,10 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static List<Component> held;
 
-        /// <summary>One frame: Starts due, FixedUpdate, bodies moved, Update, coroutines resumed, destroyed objects removed, a pending level loaded.</summary>
+        /// <summary>One frame: destroyed objects removed, Starts due, FixedUpdate, bodies moved, Update, coroutines resumed, destroyed objects removed, a pending level loaded.</summary>
         public static void Step()
         {
+            RemoveDoomed();
             frame++;
             time += Time.deltaTime;
             Input.NextFrame();
@@ -36,9 +37,7 @@ namespace UnityEngine
                 if (!r.done && frame >= r.wakeFrame && time >= r.wakeTime - 1e-6)
                     r.Resume();
             Routines.RemoveAll(r => r.done);
-            foreach (var o in doomed.ToList())
-                Remove(o);
-            doomed.Clear();
+            RemoveDoomed();
             if (pendingLevel != null)
                 Load(pendingLevel);
         }
@@ -101,6 +100,14 @@ namespace UnityEngine
             foreach (var r in Routines)
                 if (!r.owner.gameObject.activeInHierarchy)
                     r.done = true;
+        }
+
+        /// <summary>Carries out the destructions asked for, so that a destroyed object gets no further call.</summary>
+        static void RemoveDoomed()
+        {
+            foreach (var o in doomed.ToList())
+                Remove(o);
+            doomed.Clear();
         }
 
         static void Remove(Object o)
