@@ -114,7 +114,7 @@ public static class Program
             .Count(e => e != null && e.activeSelf);
         var info = GameObject.Find("GamePlayController").GetComponent<GamePlayController>();
         Console.WriteLine($"== {step}: scene {Application.loadedLevelName}, hero at {GameObject.Find("Player").transform.position}, " +
-            $"camera x {camera.transform.position.x:0.##}, air {GameObject.Find("GamePlayController").GetComponent<AirTimer>().air:0.#}, " +
+            $"camera x {camera.transform.position.x:0.##}, air {info.GetComponent<AirTimer>().air:0.#}, " +
             $"lives {Util.heath}, info {(info.pannelInfo.activeSelf ? info.txtInfo.text : "hidden")}, enemies active {enemies}, boss shown {follow.showBoss}, music playing {Music()}");
     }
 }
