@@ -329,6 +329,9 @@ public class Boss5 : MonoBehaviour {
         attack[2] = false;
         attack[3] = false;
         attack[4] = false;
+        // A block still running would freeze X and make the collider solid again.
+        isBlock = false;
+        enemyBody.constraints = RigidbodyConstraints2D.FreezeRotation;
 
         isDie = true;
         gameObject.GetComponent<BoxCollider2D>().isTrigger = true;

@@ -208,7 +208,7 @@ public class EnemyDao : MonoBehaviour {
 	public void SubHP()
 	{
 		hpDao--;
-		if (hpDao <= 0)
+		if (hpDao == 0)
 		{
 			Die();
 		}

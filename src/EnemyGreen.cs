@@ -97,6 +97,10 @@ public class EnemyGreen : MonoBehaviour {
 						enemyBody.AddForce(new Vector2(enemyBody.velocity.x, forceY));
 						gameObject.GetComponent<BoxCollider2D>().isTrigger = true;
 					}
+					else
+					{
+						gotRandom = false;
+					}
 				}
 				else
 				{
@@ -114,7 +118,11 @@ public class EnemyGreen : MonoBehaviour {
 		if (num > 18f)
 		{
 			gameObject.SetActive(false);
-			CameraFollow.countG = CameraFollow.countG - 1;
+			// Die has already lowered countG for a dead enemy.
+			if (!isDie)
+			{
+				CameraFollow.countG = CameraFollow.countG - 1;
+			}
 			jumpKey = false;
 		}
 	}
@@ -151,6 +159,10 @@ public class EnemyGreen : MonoBehaviour {
 	}
 	public void Die()
 	{
+		if (isDie)
+		{
+			return;
+		}
 		Util.score += 100;
 		CameraFollow.countG = CameraFollow.countG - 1;
 
@@ -216,9 +228,9 @@ public class EnemyGreen : MonoBehaviour {
 
     private void OnTriggerEnter2D(Collider2D target)
 	{
-		if (target.tag == "Player")
+		if (target.tag == "Player" && !isDie)
 		{
-			// Each trigger entry by the player costs 20 air.
+			// Each trigger entry by the player costs 20 air while the enemy is alive.
 			airTimer.air = airTimer.air - 20f;
 			gameObject.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation | RigidbodyConstraints2D.FreezePositionX;      
 		}

@@ -109,10 +109,14 @@ public class EnemyT9000 : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Adds score and lowers CameraFollow.countE once per call.
+	/// Adds score and lowers CameraFollow.countE once per death.
 	/// </summary>
 	public void Die()
 	{
+		if (isDie)
+		{
+			return;
+		}
 		Util.score += 100;
 		CameraFollow.countE = CameraFollow.countE -1;
         top.SetActive(false);
@@ -124,10 +128,12 @@ public class EnemyT9000 : MonoBehaviour {
 	{
 		if (hideEnemyRoutine != null)
 		{
-			// Without this, the delayed downward push and the Die reset would hit the respawned
-			// enemy.
+			// Without this, the delayed downward push would hit the respawned enemy. The Die flag
+			// and the hit effect that the knockback clears at its end are cleared here instead.
 			StopCoroutine(hideEnemyRoutine);
 			hideEnemyRoutine = null;
+			anim.SetBool("Die", false);
+			player.GetComponent<PlayerNew>().showBum(false);
 		}
 		top.SetActive(true);
 		isAttack = false;

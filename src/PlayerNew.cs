@@ -566,6 +566,7 @@ public class PlayerNew : MonoBehaviour {
 		moveForceY += Time.deltaTime;
 			rig2d.velocity = new Vector2 (moveForceX, 7);
 		yield return new WaitForSeconds (0.15f);
+		gameObject.GetComponent<CircleCollider2D> ().isTrigger = true;
 		cirCol1.GetComponent<CircleCollider2D> ().isTrigger = true;
 		cirCol2.GetComponent<CircleCollider2D> ().isTrigger = true;
 			rig2d.velocity = new Vector2 (moveForceX, -moveForceY);

@@ -107,5 +107,10 @@ public class BossTests : GameTest
             return seen.Count == 5;
         }, 20);
         Assert.Equal(5, seen.Count);
+        Assert.True(RunUntil(() => anim.GetBool("Block"), 20));
+        boss.SendMessage("Die");
+        Engine.Run(0.5f);
+        Assert.True(boss.GetComponent<BoxCollider2D>().isTrigger);
+        Assert.Equal(-2, body.velocity.x);
     }
 }

@@ -67,6 +67,7 @@ public class EnemyTests : GameTest
         Assert.True(RunUntil(() => t9000.GetComponent<Animator>().GetBool("Attack1"), 3));
         Assert.InRange(Vector3.Distance(t9000.transform.position, Hero.transform.position), 2.9f, 3);
         t9000.Die();
+        t9000.Die();
         Assert.Equal((100, 0, false), (Util.score, CameraFollow.countE, t9000.top.activeSelf));
         Assert.Equal((-2, 7), (body.velocity.x, body.velocity.y));
         Engine.Run(0.2f);
@@ -93,6 +94,7 @@ public class EnemyTests : GameTest
         dao.SubHP();
         Assert.Equal(0, Util.score);
         Assert.True(dao.top.activeSelf);
+        dao.SubHP();
         dao.SubHP();
         Assert.Equal((200, 0, false), (Util.score, CameraFollow.countD, dao.top.activeSelf));
     }
@@ -133,7 +135,12 @@ public class EnemyTests : GameTest
         Assert.False(green.jumpKey);
         Assert.Equal(20, AirCost(green.gameObject, HeroCollider));
         green.Die();
+        green.Die();
         Assert.Equal((100, 0), (Util.score, CameraFollow.countG));
+        Assert.Equal(0, AirCost(green.gameObject, HeroCollider));
+        Place(green.gameObject, 19);
+        Engine.Step();
+        Assert.Equal((false, 0), (green.gameObject.activeSelf, CameraFollow.countG));
     }
 
     [Fact]
