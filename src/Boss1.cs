@@ -187,7 +187,7 @@ public class Boss1 : MonoBehaviour {
         }
     }
     private void ChangeDirection() {
-        collision = (bool)Physics2D.Linecast(startPos.position, endPos.position, 1 << LayerMask.NameToLayer("GroundBoss"));
+        collision = Physics2D.Linecast(startPos.position, endPos.position, 1 << LayerMask.NameToLayer("GroundBoss"));
         Debug.DrawLine(startPos.position, endPos.position, Color.green);
     }
     private void UpdateAnimator() {
@@ -226,8 +226,7 @@ public class Boss1 : MonoBehaviour {
     private float ReturnRandom()
     {
         // The integer overload returns 0..100 inclusive.
-        float random =   Random.Range(0,101);
-        return random;
+        return Random.Range(0,101);
     }
     public void Die() {
         // Adds 3000 points on every call.

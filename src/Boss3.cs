@@ -227,8 +227,7 @@ public class Boss3 : MonoBehaviour {
     private float ReturnRandom()
     {
         // The int overload returns 0..100 inclusive.
-        float random = Random.Range(0, 101);
-        return random;
+        return Random.Range(0, 101);
     }
     public void Die() {
         // Each call adds 3000 points.

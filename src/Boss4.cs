@@ -263,7 +263,6 @@ public class Boss4 : MonoBehaviour {
     private float ReturnRandom()
     {
         // The int overload returns 0..100 inclusive.
-        float random = Random.Range(0, 101);
-        return random;
+        return Random.Range(0, 101);
     }
 }

@@ -307,8 +307,7 @@ public class Boss5 : MonoBehaviour {
     float storeRandom;
     float ReturnRandom()
     {
-        float rand = Random.Range(0, 101);
-        return rand;
+        return Random.Range(0, 101);
     }
 
     public void Die()

@@ -285,7 +285,6 @@ public class BumerangScript : MonoBehaviour {
 
     float ReturnRandom()
     {
-        float rand = Random.Range(0, 101);
-        return rand;
+        return Random.Range(0, 101);
     }
 }

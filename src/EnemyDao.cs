@@ -361,8 +361,7 @@ public class EnemyDao : MonoBehaviour {
 	private float ReturnRandom()
 	{
 		// Gives whole numbers 0 to 100, because the integer max is exclusive.
-		float num = (float)Random.Range(0, 101);
-		return num;
+		return Random.Range(0, 101);
 	}
 
 	private void OnCollisionEnter2D(Collision2D target)

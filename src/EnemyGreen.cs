@@ -256,7 +256,6 @@ public class EnemyGreen : MonoBehaviour {
 
 	private float ReturnRandom()
 	{
-		float num = (float)Random.Range(0, 101);
-		return num;
+		return Random.Range(0, 101);
 	}
 }
