@@ -70,14 +70,14 @@ public class EnemyGreen : MonoBehaviour {
 
 	private void CheckDistance()
 	{
-		float num = Vector3.Distance(base.transform.position, this.player.transform.position);
-		if (num < this.changeStateTolerance)
+		float distance = Vector3.Distance(base.transform.position, this.player.transform.position);
+		if (distance < this.changeStateTolerance)
 		{
 			// Only ResetStatusEnemy clears isAttack once it is set.
 			this.isAttack = true;
 			this.Walk = false;
 		}
-		else if (num < this.changeStateToJump)
+		else if (distance < this.changeStateToJump)
 		{
 			this.Walk = false;
 			if (!this.gotRandom)
@@ -115,7 +115,7 @@ public class EnemyGreen : MonoBehaviour {
 		}
 		// Once more than 18 units from the player, the enemy is deactivated and removed from
 		// countG.
-		if (num > 18f)
+		if (distance > 18f)
 		{
 			gameObject.SetActive(false);
 			// Die has already lowered countG for a dead enemy.

@@ -58,9 +58,9 @@ public class EnemyT9000 : MonoBehaviour {
 
 	private void CheckDistance()
 	{
-		float num = Vector3.Distance(base.transform.position, this.player.transform.position);
+		float distance = Vector3.Distance(base.transform.position, this.player.transform.position);
 		// isAttack latches and is cleared only by ResetStatusEnemy.
-		if (num < this.changeStateTolerance)
+		if (distance < this.changeStateTolerance)
 		{
 			this.isAttack = true;
 		}
