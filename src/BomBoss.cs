@@ -11,9 +11,6 @@ public class BomBoss : MonoBehaviour {
     private float flyTimer;
     private float rotationz;
     public int localScale = 1;
-    public BomBoss(){
-        
-    }
     private void Awake() {
         // The thrower sets localScale on the referenced object before Instantiate, so the copy
         // starts facing toward the player (1 or -1).

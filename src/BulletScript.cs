@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class BulletScript : MonoBehaviour
 {
-    public BulletScript()
-    {
-    }
-
     /// <summary>
     /// A player hit costs 10 air. Hitting the player or the ground deactivates the bullet.
     /// </summary>

@@ -9,9 +9,6 @@ public class DamageEnemy : MonoBehaviour {
     AirTimer airTimer;
     float dame = 5;
 
-    public DamageEnemy() {
-    }
-
     void Awake() {
         airTimer = GameObject.Find("GamePlayController").GetComponent<AirTimer>();
     }

@@ -6,8 +6,6 @@ public class DaoMove : MonoBehaviour {
 
     AirTimer airTimer;
 
-    public DaoMove() { }
-
     void Awake()
     {
         // Runs during Instantiate, after the copied localScale value is in place.

@@ -14,10 +14,6 @@ public class Enemy1Script : MonoBehaviour
 
     private bool collision;
 
-    public Enemy1Script()
-    {
-    }
-
     void Awake()
     {
         enemyBody = GetComponent<Rigidbody2D>();

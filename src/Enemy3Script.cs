@@ -9,10 +9,6 @@ public class Enemy3Script : MonoBehaviour
 
     float forceY = 300;
 
-    public Enemy3Script()
-    {
-    }
-
     void Awake()
     {
         enemyBody = GetComponent<Rigidbody2D>();

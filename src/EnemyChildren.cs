@@ -17,10 +17,6 @@ public class EnemyChildren : MonoBehaviour
     public GameObject noObject;
     private bool collision;
 
-    public EnemyChildren()
-    {
-    }
-
     void Awake()
     {
         enemyBody = GetComponent<Rigidbody2D>();
