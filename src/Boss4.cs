@@ -30,13 +30,13 @@ public class Boss4 : MonoBehaviour {
 
     private float changeStateTolerance = 6f;
     private PlayerNew playerNew;
-    private bool isEndDao;
+    private bool isEndBom;
     private float attackDelta;
     private float distance;
 
     private float moveForceY = 5;
     private float moveForceX = -2f;
-    private int scaleRang = 1;
+    private int scaleBom = 1;
     private void Awake() {
         // The Animator sits on this object itself, not on a child.
         anim = gameObject.GetComponent<Animator>();
@@ -83,7 +83,7 @@ public class Boss4 : MonoBehaviour {
             {
                 storeRandom = ReturnRandom();
                 gotRandom = true;
-                if (storeRandom > 50 && !isEndDao)
+                if (storeRandom > 50 && !isEndBom)
                 {
                     Debug.Log("ATTACk BOOS");
                     attackDelta = 0;
@@ -102,7 +102,7 @@ public class Boss4 : MonoBehaviour {
             horizontalEnemy = 0f;
             // Within 6 units only rolls above 90 attack. Otherwise it backs off at -0.8 under 3
             // units.
-            if (storeRandom > 90 && !isEndDao) {
+            if (storeRandom > 90 && !isEndBom) {
                 attackDelta = 0;
             
                 attack[0] = true;
@@ -224,21 +224,21 @@ public class Boss4 : MonoBehaviour {
         } else {
             bom.GetComponent<BomBoss>().localScale = -1;
         }
-        scaleRang = bom.GetComponent<BomBoss>().localScale;
+        scaleBom = bom.GetComponent<BomBoss>().localScale;
         // Spawn point is half a unit ahead and up. For example, with the player on the left, the
         // offset is (-0.5, 0.5).
-        Vector3 distanceToPhiBoxB = new Vector3(0.5f * scaleRang, 0.5f, 0);
+        Vector3 distanceToPhiBoxB = new Vector3(0.5f * scaleBom, 0.5f, 0);
       
         Instantiate(bom, gameObject.transform.position + distanceToPhiBoxB, Quaternion.identity);
-        // isEndDao blocks new attack rolls for 2 seconds.
-        StartCoroutine(EndBume());
+        // isEndBom blocks new attack rolls for 2 seconds.
+        StartCoroutine(EndBom());
         
     }
-    IEnumerator EndBume()
+    IEnumerator EndBom()
     {
-        isEndDao = true;
+        isEndBom = true;
         yield return new WaitForSeconds(2);
-        isEndDao = false;
+        isEndBom = false;
     }
     public void MoveWithHorizontal() {
         if (Mathf.Abs(horizontalEnemy) == 0) {

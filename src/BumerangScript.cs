@@ -88,7 +88,7 @@ public class BumerangScript : MonoBehaviour {
 
                 // When far, 51 to 100 (50 of 101 values) attacks, and anything else rolls again
                 // next tick. Random.Range(1, 5) gives 1 to 4, so each attack has an even chance.
-                if (storeRandom > 50 && !isEndDao)
+                if (storeRandom > 50 && !isEndBume)
                 {
                     attackDelta = 0;
                     if (Random.Range(1, 5) > 2) {
@@ -111,7 +111,7 @@ public class BumerangScript : MonoBehaviour {
 
                 // When close, only 91 to 100 attacks. Otherwise it backs off if within 3 units and
                 // rolls again.
-                if (storeRandom > 90 && !isEndDao)
+                if (storeRandom > 90 && !isEndBume)
                 {
                     attackDelta = 0;
                     if (Random.Range(1, 5) > 2)
@@ -244,14 +244,14 @@ public class BumerangScript : MonoBehaviour {
         StartCoroutine(EndBume());
     }
 
-    bool isEndDao;
+    bool isEndBume;
     /// <summary>
     /// For 2 s after each throw, attack rolls are suppressed.
     /// </summary>
     IEnumerator EndBume() {
-        isEndDao = true;
+        isEndBume = true;
         yield return new WaitForSeconds(2f);
-        isEndDao = false;
+        isEndBume = false;
     }
 
     public void MoveWithHorizontal()
