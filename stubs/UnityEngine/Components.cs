@@ -21,9 +21,8 @@ namespace UnityEngine
         public Vector2 velocity;
         public float gravityScale = 1;
         public RigidbodyConstraints2D constraints;
-        public float mass = 1;
 
-        public void AddForce(Vector2 force) => velocity += force / mass * Time.deltaTime;
+        public void AddForce(Vector2 force) => velocity += force * Time.deltaTime;
 
         /// <summary>A frozen axis keeps its position, and its velocity becomes 0.</summary>
         internal void Move()
@@ -44,12 +43,10 @@ namespace UnityEngine
     public class BoxCollider2D : Collider2D
     {
         public Vector2 size = new Vector2(1, 1);
-        public Vector2 offset;
     }
 
     public class CircleCollider2D : Collider2D
     {
-        public float radius = 0.5f;
     }
 
     /// <summary>A contact as the host part delivers it: collider and gameObject are the other side.</summary>
@@ -86,7 +83,7 @@ namespace UnityEngine
         {
             foreach (var box in Engine.Live<BoxCollider2D>().Where(b => (layerMask & (1 << b.gameObject.layer)) != 0))
             {
-                Vector2 center = box.transform.position + (Vector3)box.offset;
+                Vector2 center = box.transform.position;
                 float t0 = 0, t1 = 1;
                 if (Clip(start.x, end.x, center.x - box.size.x / 2, center.x + box.size.x / 2, ref t0, ref t1)
                     && Clip(start.y, end.y, center.y - box.size.y / 2, center.y + box.size.y / 2, ref t0, ref t1))

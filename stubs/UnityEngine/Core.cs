@@ -11,7 +11,6 @@ namespace UnityEngine
         public Vector2(float x, float y) { this.x = x; this.y = y; }
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
         public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-        public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
     }
@@ -66,7 +65,6 @@ namespace UnityEngine
         public static float timeScale = 1;
         /// <summary>A fixed frame of 0.02 s, scaled.</summary>
         public static float deltaTime => Engine.Frame * timeScale;
-        public static float time => (float)Engine.time;
     }
 
     public static class Debug

@@ -21,9 +21,6 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object => Engine.Live<T>().FirstOrDefault();
 
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
-            Instantiate<Object>(original, position, rotation);
-
         /// <summary>
         /// Copies the original's GameObject with its children: each component is made by its
         /// constructor, then its public and [SerializeField] fields are copied, pointing into the copy
@@ -288,7 +285,6 @@ namespace UnityEngine
         }
 
         public Transform root => parentTransform == null ? this : parentTransform.root;
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public void Translate(Vector3 translation) => position += translation;
     }
