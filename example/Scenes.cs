@@ -164,8 +164,9 @@ public static class Scenes
         Body("Ege", ege3.transform).AddComponent<Ege3Script>();
         follow.pfEge3 = ege3;
 
-        Box("Ground", x: -30, y: -3, tag: "Ground").GetComponent<BoxCollider2D>().size = new Vector2(100, 2);
-        GameObject.Find("Ground").layer = LayerMask.NameToLayer("GroundNew");
+        var ground = Box("Ground", x: -30, y: -3, tag: "Ground");
+        ground.GetComponent<BoxCollider2D>().size = new Vector2(100, 2);
+        ground.layer = LayerMask.NameToLayer("GroundNew");
 
         var flash = Box("FlashBoss", x: odd ? -44 : -6, tag: "FlashBoss", trigger: true).AddComponent<Flash>();
         var boss = Body("Boss" + n, x: odd ? -50 : 0, y: -1, tag: "Boss" + n);
